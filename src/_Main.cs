@@ -52,6 +52,7 @@ public class _Main : MonoBehaviour
     private static _Main theMain;
     private bool isMain;
     private object[] loadedInfo;
+    private bool infoOpened;
 
     public virtual bool IsTheMain() { return isMain; }
 
@@ -67,7 +68,19 @@ public class _Main : MonoBehaviour
         DontDestroyOnLoad(gameObject);
         InitGame();
         LoadProfile();
-        StartCoroutine(LoadInfo());
+        if (path.Length > 0) StartCoroutine(LoadInfo());
+    }
+
+    /// <summary>
+    /// The news opens once, as soon as it has loaded while the menu is up.
+    /// </summary>
+    public virtual void Update()
+    {
+        if (loadedInfo == null || infoOpened) return;
+        Menu menu = (Menu) FindObjectOfType(typeof(Menu));
+        if (!menu) return;
+        infoOpened = true;
+        menu.OpenInfo();
     }
 
     public virtual void InitGame()

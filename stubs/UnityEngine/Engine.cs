@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly Dictionary<Coroutine, Func<bool>> waits = new Dictionary<Coroutine, Func<bool>>();
         static List<GameObject> building;
         static float fixedAccum;
+        public static readonly List<string> loadedScenes = new List<string>();
 
         public static void RegisterScene(string name, int index, Action build) =>
             scenes.Add(new Scene { name = name, index = index, build = build });
@@ -31,6 +32,7 @@ namespace UnityEngine
             scenes.Clear(); destroyQueue.Clear(); loadQueue.Clear(); waits.Clear();
             Time.time = Time.deltaTime = fixedAccum = 0; Time.timeScale = 1; Time.frameCount = 0;
             Application.loadedLevel = -1; Application.loadedLevelName = ""; Application.quitRequested = false;
+            loadedScenes.Clear();
             Input.Clear(); GUI.Clear(); AudioListener.volume = 1;
         }
 
@@ -54,7 +56,9 @@ namespace UnityEngine
                     if (g.transform.parent == null && !g.keepOnLoad) { SendAll(g, "OnDestroy"); g.DestroyNow(); }
                 Application.loadedLevel = s.index;
                 Application.loadedLevelName = s.name;
+                loadedScenes.Clear();
             }
+            loadedScenes.Add(s.name);
             var made = building = new List<GameObject>();
             try { s.build(); }
             finally { building = null; }
@@ -133,7 +137,10 @@ namespace UnityEngine
         internal static void Step(MonoBehaviour mb, Coroutine c)
         {
             waits.Remove(c);
-            if (mb.destroyed || !c.routine.MoveNext()) { mb.coroutines.Remove(c); return; }
+            bool more;
+            try { more = !mb.destroyed && c.routine.MoveNext(); }
+            catch (Exception e) { Debug.LogError(mb.GetType().Name + " coroutine: " + e); more = false; }
+            if (!more) { mb.coroutines.Remove(c); return; }
             object y = c.routine.Current;
             if (y is WWW www) waits[c] = () => www.isDone;
             else if (y is WaitForSeconds ws) { float until = Time.time + ws.seconds; waits[c] = () => Time.time >= until; }

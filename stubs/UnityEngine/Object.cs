@@ -297,8 +297,9 @@ namespace UnityEngine
             if (m == null || destroyed) return null;
             var ps = m.GetParameters();
             object result;
+            // As in Unity, a script's exception is logged and the rest of the frame goes on.
             try { result = m.Invoke(this, ps.Length == 0 ? null : new[] { arg == null ? null : Convert(arg, ps[0].ParameterType) }); }
-            catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+            catch (TargetInvocationException e) { Debug.LogError(GetType().Name + "." + name + ": " + e.InnerException); return null; }
             if (result is IEnumerator routine) StartCoroutine(routine);
             return result;
         }
