@@ -255,7 +255,6 @@ public static class Scenes
         GameObject listener = Go("Listener");
         Add<AudioListener>(listener);
         Add<ListenerControl>(listener);
-        Add<ReplayManager>(Go("ReplayManager"));
         Add<LoadLevel>(Go("LevelLoader"), l => l.testCourse = -1);
 
         // the HUD
@@ -324,26 +323,35 @@ public static class Scenes
         }
         Button("ButtonClose", cardGO.transform, cardGO, "ButtonQuit");
 
-        // last, so that the parts it starts have woken
+        // last, so that the parts it starts have woken; the replay after it, so that the press that
+        // ends a replay does not start the next
         Add<GameControl>(Go("GameControl"), g => { g.ball = ballBody; g.ballOpp = opp.transform; g.ballColours = Texs("BallColour", 4); });
+        Add<ReplayManager>(Go("ReplayManager"));
     }
 
-    // A plain hole: a fenced strip of ground from the start at z 0 to the cup at z 6.
+    // A plain hole: a fenced strip from the start at z 0 to the cup at z 6, a fairway between
+    // grass on the left and water on the right, the green box before the cup and no fence
+    // behind it, so that a ball hit too hard is lost.
     public static void Hole(int hole)
     {
         Add<Loader>(Go("Loader"));
         Transform course = Go("Course").transform;
         Vector3 cup = new Vector3(0, 0, 6);
-        float c = 0.35f;
-        Box("Ground", course, new Vector3(-3, -1, -3), new Vector3(3, 0, cup.z - c), "Course");
-        Box("GroundLeft", course, new Vector3(-3, -1, cup.z - c), new Vector3(-c, 0, cup.z + c), "Course");
-        Box("GroundRight", course, new Vector3(c, -1, cup.z - c), new Vector3(3, 0, cup.z + c), "Course");
-        Box("GroundFar", course, new Vector3(-3, -1, cup.z + c), new Vector3(3, 0, 9), "Course");
+        float c = 0.35f, f = 1.5f;
+        Box("Fairway", course, new Vector3(-f, -1, -3), new Vector3(f, 0, cup.z - c), "Course");
+        Box("FairwayLeft", course, new Vector3(-f, -1, cup.z - c), new Vector3(-c, 0, cup.z + c), "Course");
+        Box("FairwayRight", course, new Vector3(c, -1, cup.z - c), new Vector3(f, 0, cup.z + c), "Course");
+        Box("FairwayFar", course, new Vector3(-f, -1, cup.z + c), new Vector3(f, 0, 9), "Course");
+        Box("Grass", course, new Vector3(-3, -1, -3), new Vector3(-f, 0, 9), "Grass");
+        Box("Water", course, new Vector3(f, -1, -3), new Vector3(3, 0, 9), "Water");
         Box("Cup", course, new Vector3(-c, -1.4f, cup.z - c), new Vector3(c, -0.4f, cup.z + c), "Course");
         Box("WallLeft", course, new Vector3(-3.5f, -1, -3.5f), new Vector3(-3, 0.5f, 9.5f));
         Box("WallRight", course, new Vector3(3, -1, -3.5f), new Vector3(3.5f, 0.5f, 9.5f));
-        Box("WallBack", course, new Vector3(-3.5f, -1, 9), new Vector3(3.5f, 0.5f, 9.5f));
         Box("WallFront", course, new Vector3(-3.5f, -1, -3.5f), new Vector3(3.5f, 0.5f, -3));
+        GameObject green = Go("GreenBox", course, 0, 0.5f, 3);
+        green.transform.localScale = new Vector3(6, 1, 1);
+        Ren(green);
+        Add<GreenAccess>(green);
         Go("Hole", null, cup.x, -0.12f, cup.z);
         Go("StartPoint", null, 0, 1, 0);
 

@@ -22,8 +22,12 @@ public class DontGothroughThings : MonoBehaviour
     {
         if (!check) return;
         Vector3 move = rigidbody.position - prevPos;
-        RaycastHit hit;
-        if (move.magnitude > radius && Physics.Raycast(prevPos, move, out hit, move.magnitude))
+        RaycastHit hit = new RaycastHit();
+        // The ball's own collider is left out of the cast.
+        collider.enabled = false;
+        bool through = move.magnitude > radius && Physics.Raycast(prevPos, move, out hit, move.magnitude);
+        collider.enabled = true;
+        if (through)
         {
             rigidbody.position = hit.point - move.normalized * radius;
         }

@@ -332,6 +332,7 @@ using UnityEngine;
         {
             if (Input.GetKeyDown(("u"))) UpdateRewind((20));
             if (Input.GetKeyDown(("y"))) ClearAllTrails();
+            if (Input.GetKeyDown(("r"))) gui.SetMode((23));
         }
 
         if (gameState==(1)) Aiming();

@@ -131,7 +131,8 @@ namespace UnityEngine
             else if (mode == ForceMode.Impulse) velocity += f / mass;
             else velocity += f;
         }
-        public void MovePosition(Vector3 p) => movePosition = p;
+        // A kinematic body moves there at the next physics step; a free one is put there at once.
+        public void MovePosition(Vector3 p) { if (isKinematic) movePosition = p; else position = p; }
         public void MoveRotation(Quaternion q) => moveRotation = q;
         public void Sleep() { velocity = angularVelocity = Vector3.zero; }
     }
