@@ -65,8 +65,13 @@ public static class Build
     public static T Control<T>(string name, Transform parent, GameObject receiver, string function) where T : UIControl =>
         Add<T>(Go(name, parent), c => { c.eventReceiver = receiver; c.functionName = function; });
 
-    public static UIButton Button(string name, Transform parent, GameObject receiver, string function) =>
-        Control<UIButton>(name, parent, receiver, function);
+    // A button with its caption in a child Label.
+    public static UIButton Button(string name, Transform parent, GameObject receiver, string function)
+    {
+        UIButton b = Control<UIButton>(name, parent, receiver, function);
+        Label("Label", b.transform, name);
+        return b;
+    }
 
     public static UISlider Slider(string name, Transform parent, GameObject receiver, string function) =>
         Control<UISlider>(name, parent, receiver, function);

@@ -48,8 +48,8 @@ public static class Scenes
         Add<AudioListener>(camGO);
         Add<SmoothMouseLook>(camGO);
         Add<FPSCameraControl>(camGO, f => f.player = player.transform);
-        Fisheye fisheye = Add<Fisheye>(camGO);
-        Add<CameraFX>(camGO, c => c.highFX = new Behaviour[] { fisheye });
+        Add<Fisheye>(camGO);
+        Add<CameraFX>(camGO);
 
         GameObject ui = Go("MenuUI");
         GameObject menuGO = Go("Menu");
@@ -65,7 +65,7 @@ public static class Scenes
         menu.courseListSprite = Add<UISprite>(Go("CourseListSprite", p)).gameObject;
         Check("ToggleCourses", p, menuGO, "ToggleCourses").isChecked = false;
         UIButton play = Button("PlayContinue", p, menuGO, "ButtonBack");
-        menu.playContinueLabel = Label("Label", play.transform, "Play Course");
+        menu.playContinueLabel = play.GetComponentInChildren<UILabel>();
         menu.btnPlayContinue = Keys(play);
         UIButton restart = Button("RestartCourse", p, menuGO, "ButtonRestartCourse");
         menu.restartCourseBtn = restart.transform;
@@ -292,9 +292,9 @@ public static class Scenes
         UIButton cont = Button("Continue", p, menuGO, "ButtonContinue");
         UIButton opts = Button("Options", p, menuGO, "ButtonOptions");
         menu.scorecardButton = Button("Scorecard", p, menuGO, "ButtonCardMenu");
-        menu.scorecardButtonLabel = Label("Label", menu.scorecardButton.transform, "Scorecard");
+        menu.scorecardButtonLabel = menu.scorecardButton.GetComponentInChildren<UILabel>();
         menu.restartButton = Button("Restart", p, menuGO, "ButtonRestart");
-        menu.restartButtonLabel = Label("Label", menu.restartButton.transform, "Restart Hole");
+        menu.restartButtonLabel = menu.restartButton.GetComponentInChildren<UILabel>();
         UIButton ctrls = Button("Controls", p, menuGO, "ButtonControls");
         UIButton quit = Button("Quit", p, menuGO, "ButtonQuit");
         menu.btnTabs = new[] { Keys(cont), Keys(opts), Keys(menu.scorecardButton), Keys(menu.restartButton), Keys(ctrls), Keys(quit) };
