@@ -125,6 +125,7 @@ public static class Scenes
             steps.Add(Keys(Button(b, p, boardGO, "Button" + b)));
         board.stepBtns = steps.ToArray();
         selected[5] = Button("Back", p, boardGO, "ButtonBack").gameObject;
+        Add<SteamManager>(Go("SteamManager"));
 
         // 6 quit, 7 news
         p = panels[6].transform;

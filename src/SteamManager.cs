@@ -11,33 +11,41 @@ public enum Leaderboard
 }
 
 /// <summary>
-/// Steam for the game: started on first use; Leaderboards downloads and uploads the course scores.
+/// Steam for the game: started when the scene that holds it wakes, its callbacks run each frame;
+/// Leaderboards downloads and uploads the course scores.
 /// </summary>
-public class SteamManager
+[System.Serializable]
+public class SteamManager : MonoBehaviour
 {
-    private static bool tried;
     private static bool initialized;
+    private static LeaderboardDownload download;
+    private static LeaderboardDownload[] userDownloads;
+    private static string requested;
 
     public static bool Initialized
     {
-        get
-        {
-            if (!tried)
-            {
-                tried = true;
-                initialized = SteamAPI.Init();
-            }
-            return initialized;
-        }
+        get { return initialized; }
+    }
+
+    public virtual void Awake()
+    {
+        initialized = SteamAPI.Init();
+        download = null;
+    }
+
+    public virtual void Update()
+    {
+        if (initialized) SteamAPI.RunCallbacks();
+    }
+
+    public virtual void OnDestroy()
+    {
+        initialized = false;
     }
 
     public static class Leaderboards
     {
         public static readonly string[] k_LeaderboardNames = { "Pinhoe Park" };
-
-        private static LeaderboardDownload download;
-        private static LeaderboardDownload[] userDownloads;
-        private static string requested;
 
         private static SteamLeaderboard_t Board(Leaderboard board)
         {
@@ -52,7 +60,6 @@ public class SteamManager
             ref LeaderboardEntry_t[] entries, ref LeaderboardEntry_t[] userEntries)
         {
             if (!Initialized) return EResult.k_EResultFail;
-            SteamAPI.RunCallbacks();
             string key = board + "/" + request + "/" + offset;
             if (download == null || key != requested)
             {
