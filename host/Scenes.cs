@@ -366,5 +366,98 @@ public static class Scenes
         Go("P1", fly, 8, 7, 3);
         Go("P2", fly, 0, 6, 14);
         Go("P3", fly, -6, 5, 4);
+        CourseObjects(hole, course, camGO.transform);
+    }
+
+    // A marker whose position and x scale a freeze zone reads.
+    static GameObject Zone(string name, Transform parent, float x, float z, float size)
+    {
+        GameObject go = Go(name, parent, x, 0.3f, z);
+        go.transform.localScale = Vector3.one * size;
+        return go;
+    }
+
+    // An invisible box volume of the given size.
+    static GameObject Volume(string name, Transform parent, float x, float y, float z, Vector3 size)
+    {
+        GameObject go = Go(name, parent, x, y, z);
+        go.transform.localScale = size;
+        Ren(go);
+        return go;
+    }
+
+    // The course objects of each hole, on the line from the start to the cup: hole 0 the
+    // tutorial, hole 1 clean, holes 2-9 a couple of objects each.
+    static void CourseObjects(int hole, Transform course, Transform cam)
+    {
+        switch (hole)
+        {
+            case 0: // a camera tour once the ball has passed, and the rewind hint
+                Add<TutorialFreeze>(Go("TutorialFreeze", course), t =>
+                {
+                    t.entryObj = Zone("TutorialEntry", course, 0, 2.5f, 2);
+                    t.camPositions = new[] { Go("TourCam0", course, 4, 6, 0).transform, Go("TourCam1", course, -4, 6, 9).transform };
+                    t.camTargets = new[] { Go("TourTarget0", course, 0, 0, 3).transform, Go("TourTarget1", course, 0, 0, 6).transform };
+                });
+                Add<MidShotFreeze>(Go("MidShotFreeze", course), m => m.entryObj = Zone("MidShotEntry", course, 0, 4.5f, 1.5f));
+                break;
+            case 2: // a fan blowing across from the left, and a force killer before the cup
+                GameObject fan = Go("Fan", course, -5, 0.3f, 3);
+                fan.transform.eulerAngles = new Vector3(0, 0, 90);
+                Add<Fan>(fan, f => f.power = 0.01f);
+                Add<ForceKiller>(Volume("ForceKiller", course, 0, 0.3f, 4.5f, new Vector3(3, 1, 0.5f)), k => k.kill = 0.3f);
+                break;
+            case 3: // a force field pushing on, and a spinner beside the line
+                Add<ForceField>(Volume("ForceField", course, 0, 0.3f, 2, new Vector3(3, 1, 2)), f => f.power = 0.05f);
+                GameObject spinner = Go("Spinner", course, 0.6f, -0.07f, 4.5f);
+                spinner.transform.localScale = new Vector3(2, 1, 2);
+                Add<Spinner>(spinner, sp => sp.power = 0.05f);
+                break;
+            case 4: // a turntable in the fairway
+                GameObject table = Box("Turntable", course, new Vector3(-1.3f, -0.99f, 2), new Vector3(1.3f, 0.01f, 4)).gameObject;
+                Add<MoveRotate>(table, m => { m.positions = new Vector3[0]; m.rotateSpeed = new Vector3(0, 0.3f, 0); });
+                break;
+            case 5: // a carpet that flips across the line, and a log moving to and fro behind it
+                Add<RotateCarpet>(Box("Carpet", course, new Vector3(-0.3f, 0, 2.85f), new Vector3(2.1f, 0.5f, 3.15f)).gameObject,
+                    c => { c.flipPause = 2; c.flipPingPong = true; });
+                GameObject log = Box("Log", course, new Vector3(-0.3f, 0, 4.85f), new Vector3(0.3f, 0.5f, 5.15f)).gameObject;
+                Add<MoveRotate>(log, m => { m.positions = new[] { new Vector3(-1, 0.25f, 5), new Vector3(1, 0.25f, 5) }; m.moveSpeed = 0.2f; });
+                break;
+            case 6: // a free-stroke hole on the line, and a pipe before the cup
+                GameObject fs = Go("FSHole", course, 0, 0, 3);
+                Ren(Go("Number", fs.transform, 0, 1, 0));
+                Sound(Add<BoxCollider>(Go("Blocker", fs.transform, 0, 0.15f, 0), b => b.size = new Vector3(0.8f, 0.3f, 0.8f)).gameObject);
+                Go("HoleNull", fs.transform);
+                Add<FSHole>(fs, f => f.numbers = Texs("Number", 10));
+                Box("PipeFloor", course, new Vector3(-0.5f, -0.99f, 4.5f), new Vector3(0.5f, 0.01f, 5.5f)).tag = "Metal";
+                Add<PipeSFX>(Go("Pipe", course, 0, 0.3f, 5));
+                break;
+            case 7: // the camera holds its view while the ball crosses the middle
+                Add<CameraFreeze>(Go("CameraFreeze", course), c =>
+                {
+                    c.entryObj = Zone("CameraFreezeEntry", course, 0, 3, 2);
+                    c.camPosition = Go("FreezeCam", course, 3, 3, 3).transform;
+                    c.camTarget = Go("FreezeTarget", course, 0, 0, 3).transform;
+                });
+                break;
+            case 8: // music from a speaker, birdsong heard only near the cup, and a lamp
+                GameObject speaker = Go("Speaker", Go("SpeakerStand", course, -2.5f, 0, 7).transform, 0, 2, 0);
+                Sound(speaker, 0.8f);
+                Add<Speaker>(speaker);
+                GameObject square = Go("BirdSquare", course, 0, 3, 7);
+                square.transform.localScale = new Vector3(7, 6, 5);
+                Sound(Go("Birds", square.transform), 0.5f, "Birds");
+                Add<SoundSquare>(square, q => q.target = cam);
+                GameObject lamp = Go("Lamp", course, 2.5f, 3, 6);
+                Add<Light>(lamp);
+                Add<AnimateLight>(lamp, a => a.duration = 2);
+                break;
+            case 9: // a rippling pond and a duck bobbing on it
+                GameObject pond = Go("Pond", course, 2.25f, 0.05f, 4);
+                Add<MeshFilter>(pond, m => m.sharedMesh = new Mesh { vertices = new[] { new Vector3(-0.5f, 0, -3), new Vector3(0.5f, 0, -3), new Vector3(-0.5f, 0, 3), new Vector3(0.5f, 0, 3) }, triangles = new[] { 0, 2, 1, 2, 3, 1 } });
+                Add<SinusCurveModifier>(pond, c => c.scale = 0.05f);
+                Add<SmoothRandomPosition>(Go("Duck", course, 2.25f, 0.2f, 4), d => d.range = new Vector3(0.5f, 0.05f, 1));
+                break;
+        }
     }
 }

@@ -1190,6 +1190,7 @@ using UnityEngine;
             if (ua) ua.volume = (float) sfxVolumes[i] * sfxVolume;
             ++i;
         }
+        foreach (SoundSquare ua in (SoundSquare[]) Object.FindObjectsOfType(typeof(SoundSquare))) ua.Init();
     }
 
     public virtual void  SetMusic()

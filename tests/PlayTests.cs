@@ -2,38 +2,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class PlayTests
+public class PlayTests : HoleTest
 {
-    static GameControl Game => Play.Find<GameControl>();
-    static Vector3 Ball => Game.ball.position;
-
-    // Starts a hole (the profile sets the player count, then the mode and hole are chosen as the
-    // menu would) and skips its opening fly-thru.
-    static void Tee(string scene = "Hole1", int players = 1, string mode = "course", int hole = 1)
-    {
-        string profile = Play.NewDir();
-        File.WriteAllText(Path.Combine(profile, "PlayerPrefs.txt"), "playerTotal\t" + players + "\n");
-        Play.Start(scene, "", profile);
-        Play.Do("run 1");
-        _Main.gameMode = mode;
-        _Main.holeNum = hole;
-        Play.Do("run 249", "press BtnOverview", "run 2");
-    }
-
-    // Turns toward the point by the left stick (2.1 degrees a frame), then draws the club back by
-    // Mouse Y and releases.
-    static void Shoot(int pull, Vector3? at = null)
-    {
-        Vector3 d = (at ?? new Vector3(0, 0, 6)) - Ball;
-        int turn = Mathf.RoundToInt(Mathf.DeltaAngle(Camera.main.transform.eulerAngles.y, Mathf.Atan2(d.x, d.z) * Mathf.Rad2Deg) / 2.1f);
-        if (turn != 0) Play.Do("axis LeftThumb X " + System.Math.Sign(turn), "run " + System.Math.Abs(turn), "axis LeftThumb X 0");
-        Play.Do("hold mouse0", "run 1", "axis Mouse Y -1", "run " + pull, "axis Mouse Y 0", "release mouse0", "run 1");
-    }
-
-    static bool AtStart => (Ball - new Vector3(0, 0.3f, 0)).magnitude < 0.05f;
-
-    static void HoleInOne() { Shoot(35); Play.Do("run 500"); }
-
     // Job 12: aim, pull back, release; the ball rolls, the shot ends and the next is set up.
     [Fact]
     public void PuttRollsAndTheShotEnds()

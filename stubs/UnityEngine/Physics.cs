@@ -117,9 +117,11 @@ namespace UnityEngine
         public float mass = 1, drag, angularDrag = 0.05f;
         public Vector3 velocity, angularVelocity;
         public bool useGravity = true, isKinematic;
-        internal Vector3 force;
+        internal Vector3 force, lastPosition;
         internal Vector3? movePosition;
         internal Quaternion? moveRotation;
+        internal Quaternion lastRotation;
+        internal Rigidbody ground;
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
@@ -179,10 +181,10 @@ namespace UnityEngine
         public static bool CheckSphere(Vector3 p, float r) =>
             Colliders().Any(c => { Vector3 q = c.Closest(p, out bool inside, out _); return inside || (q - p).magnitude < r; });
 
-        // Pushes a sphere out of the colliders it overlaps; returns the contact normals.
-        internal static List<Vector3> Resolve(ref Vector3 p, float r, Func<Collider, bool> skip)
+        // Pushes a sphere out of the colliders it overlaps; returns the contact normals and colliders.
+        internal static List<(Vector3, Collider)> Resolve(ref Vector3 p, float r, Func<Collider, bool> skip)
         {
-            var normals = new List<Vector3>();
+            var normals = new List<(Vector3, Collider)>();
             foreach (Collider c in Colliders())
             {
                 if (skip(c)) continue;
@@ -191,7 +193,7 @@ namespace UnityEngine
                 if (!inside && d.magnitude >= r) continue;
                 Vector3 n = inside ? outward : d.normalized;
                 p = q + n * r;
-                normals.Add(n);
+                normals.Add((n, c));
             }
             return normals;
         }
@@ -204,6 +206,8 @@ namespace UnityEngine
             var bodies = GameObject.all.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList();
             foreach (Rigidbody rb in bodies)
             {
+                rb.lastPosition = rb.transform.position;
+                rb.lastRotation = rb.transform.rotation;
                 if (rb.movePosition.HasValue) { rb.transform.position = rb.movePosition.Value; rb.movePosition = null; }
                 if (rb.moveRotation.HasValue) { rb.transform.rotation = rb.moveRotation.Value; rb.moveRotation = null; }
             }
@@ -214,17 +218,27 @@ namespace UnityEngine
                 rb.force = Vector3.zero;
                 if (rb.useGravity) rb.velocity += gravity * dt;
                 rb.velocity *= Mathf.Clamp01(1 - rb.drag * dt);
-                Vector3 p = rb.transform.position + rb.velocity * dt;
+                Vector3 p = rb.transform.position;
+                // A body resting on a moving kinematic body is carried with it.
+                Rigidbody g = rb.ground;
+                if (g != null && g.isKinematic && !g.destroyed)
+                    p = g.transform.position + g.transform.rotation * (Quaternion.Inverse(g.lastRotation) * (p - g.lastPosition));
+                rb.ground = null;
+                p += rb.velocity * dt;
                 SphereCollider sc = rb.GetComponent<SphereCollider>();
                 if (sc != null && sc.Live)
                 {
                     Vector3 offset = sc.WorldCenter - rb.transform.position;
                     Vector3 c = p + offset;
-                    foreach (Vector3 n in Resolve(ref c, sc.WorldRadius, x => x.gameObject == rb.gameObject))
+                    foreach (var (n, hit) in Resolve(ref c, sc.WorldRadius, x => x.gameObject == rb.gameObject))
                     {
                         float into = Vector3.Dot(rb.velocity, n);
                         if (into < 0) rb.velocity -= n * into;
-                        if (n.y > 0.5f) rb.velocity *= 1f / (1f + rb.angularDrag * dt);
+                        if (n.y > 0.5f)
+                        {
+                            rb.velocity *= 1f / (1f + rb.angularDrag * dt);
+                            rb.ground = hit.attachedRigidbody ?? rb.ground;
+                        }
                     }
                     p = c - offset;
                 }
@@ -244,7 +258,7 @@ namespace UnityEngine
         {
             Vector3 start = transform.position, p = start + motion;
             var normals = Physics.Resolve(ref p, radius, c => c.gameObject == gameObject);
-            isGrounded = normals.Any(n => n.y > 0.5f);
+            isGrounded = normals.Any(n => n.Item1.y > 0.5f);
             if (Physics.Raycast(p, Vector3.down, out RaycastHit hit, height * 0.5f + 0.05f) && motion.y <= 0)
             {
                 p.y = hit.point.y + height * 0.5f;
