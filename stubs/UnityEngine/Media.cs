@@ -42,22 +42,28 @@ namespace UnityEngine
 
     public class MeshRenderer : Renderer { }
 
+    // As in Unity, the arrays are copied in and out.
     public class Mesh : Object, ICloneOnInstantiate
     {
-        public Vector3[] vertices = new Vector3[0], normals = new Vector3[0];
-        public Vector2[] uv = new Vector2[0], uv2 = new Vector2[0];
-        public int[] triangles = new int[0];
+        Vector3[] verts = new Vector3[0], norms = new Vector3[0];
+        Vector2[] uvs = new Vector2[0], uvs2 = new Vector2[0];
+        int[] tris = new int[0];
+        public Vector3[] vertices { get => (Vector3[])verts.Clone(); set => verts = (Vector3[])value.Clone(); }
+        public Vector3[] normals { get => (Vector3[])norms.Clone(); set => norms = (Vector3[])value.Clone(); }
+        public Vector2[] uv { get => (Vector2[])uvs.Clone(); set => uvs = (Vector2[])value.Clone(); }
+        public Vector2[] uv2 { get => (Vector2[])uvs2.Clone(); set => uvs2 = (Vector2[])value.Clone(); }
+        public int[] triangles { get => (int[])tris.Clone(); set => tris = (int[])value.Clone(); }
         public void RecalculateNormals()
         {
-            normals = new Vector3[vertices.Length];
-            for (int i = 0; i + 2 < triangles.Length; i += 3)
+            norms = new Vector3[verts.Length];
+            for (int i = 0; i + 2 < tris.Length; i += 3)
             {
-                Vector3 n = Vector3.Cross(vertices[triangles[i + 1]] - vertices[triangles[i]], vertices[triangles[i + 2]] - vertices[triangles[i]]);
-                for (int k = 0; k < 3; k++) normals[triangles[i + k]] += n;
+                Vector3 n = Vector3.Cross(verts[tris[i + 1]] - verts[tris[i]], verts[tris[i + 2]] - verts[tris[i]]);
+                for (int k = 0; k < 3; k++) norms[tris[i + k]] += n;
             }
-            for (int i = 0; i < normals.Length; i++) normals[i] = normals[i].normalized;
+            for (int i = 0; i < norms.Length; i++) norms[i] = norms[i].normalized;
         }
-        object ICloneOnInstantiate.CloneForInstance() => new Mesh { name = name, vertices = (Vector3[])vertices.Clone(), normals = (Vector3[])normals.Clone(), uv = (Vector2[])uv.Clone(), uv2 = (Vector2[])uv2.Clone(), triangles = (int[])triangles.Clone() };
+        object ICloneOnInstantiate.CloneForInstance() => new Mesh { name = name, vertices = verts, normals = norms, uv = uvs, uv2 = uvs2, triangles = tris };
     }
 
     public class MeshFilter : Component
