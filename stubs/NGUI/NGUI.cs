@@ -17,10 +17,7 @@ public class UILabel : UIWidget
     public string text = "";
 }
 
-public class UISprite : UIWidget
-{
-    public string spriteName = "";
-}
+public class UISprite : UIWidget { }
 
 public class UIPanel : MonoBehaviour { }
 
@@ -47,7 +44,7 @@ public class UIButton : UIButtonClick
 
 public class UIButtonKeys : MonoBehaviour
 {
-    public UIButtonKeys selectOnUp, selectOnDown, selectOnLeft, selectOnRight;
+    public UIButtonKeys selectOnUp, selectOnDown, selectOnLeft;
 }
 
 public class UICheckbox : UIControl

@@ -26,14 +26,12 @@ namespace Steamworks
         public int m_nScore;
     }
 
-    public enum EResult { k_EResultOK = 1, k_EResultFail = 2, k_EResultNoConnection = 3, k_EResultBusy = 10, k_EResultIOFailure = 15 }
+    public enum EResult { k_EResultOK = 1, k_EResultFail = 2, k_EResultBusy = 10, k_EResultIOFailure = 15 }
 
     public enum ELeaderboardDataRequest
     {
         k_ELeaderboardDataRequestGlobal = 0,
-        k_ELeaderboardDataRequestGlobalAroundUser = 1,
-        k_ELeaderboardDataRequestFriends = 2,
-        k_ELeaderboardDataRequestUsers = 3
+        k_ELeaderboardDataRequestFriends = 2
     }
 
     public class LeaderboardDownload

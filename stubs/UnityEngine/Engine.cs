@@ -30,7 +30,7 @@ namespace UnityEngine
         {
             foreach (GameObject g in GameObject.all.ToList()) g.DestroyNow();
             scenes.Clear(); destroyQueue.Clear(); loadQueue.Clear(); waits.Clear();
-            Time.time = Time.deltaTime = fixedAccum = 0; Time.timeScale = 1; Time.frameCount = 0;
+            Time.time = Time.deltaTime = fixedAccum = 0; Time.timeScale = 1;
             Application.loadedLevel = -1; Application.loadedLevelName = ""; Application.quitRequested = false;
             loadedScenes.Clear();
             Input.Clear(); GUI.Clear(); AudioListener.volume = 1;
@@ -87,7 +87,6 @@ namespace UnityEngine
         // Update, Invokes, coroutines, LateUpdate, OnGUI, then deferred destroys and level loads.
         public static void Frame()
         {
-            Time.frameCount++;
             Time.deltaTime = FrameTime * Time.timeScale;
             Time.time += Time.deltaTime;
             foreach (GameObject g in GameObject.all.Where(g => g.transform.parent == null && g.activeInHierarchy).ToList()) Awaken(g);
@@ -143,20 +142,12 @@ namespace UnityEngine
             if (!more) { mb.coroutines.Remove(c); return; }
             object y = c.routine.Current;
             if (y is WWW www) waits[c] = () => www.isDone;
-            else if (y is WaitForSeconds ws) { float until = Time.time + ws.seconds; waits[c] = () => Time.time >= until; }
         }
-    }
-
-    public class WaitForSeconds
-    {
-        internal float seconds;
-        public WaitForSeconds(float s) { seconds = s; }
     }
 
     public static class Time
     {
         public static float time, deltaTime, timeScale = 1, fixedDeltaTime = 0.02f;
-        public static int frameCount;
     }
 
     public static class Application
@@ -167,7 +158,6 @@ namespace UnityEngine
         // The folder that stands for the game's data folder; the host sets it.
         public static string dataPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Data");
         public static void LoadLevel(string name) => Engine.QueueLoad(name, false);
-        public static void LoadLevel(int index) => Engine.QueueLoad(index, false);
         public static void LoadLevelAdditive(string name) => Engine.QueueLoad(name, true);
         public static void LoadLevelAdditive(int index) => Engine.QueueLoad(index, true);
         public static void Quit() => quitRequested = true;
@@ -197,11 +187,9 @@ namespace UnityEngine
         public static bool GetButton(string n) => held.Contains(n);
         public static bool GetButtonDown(string n) => down.Contains(n);
         public static bool GetButtonUp(string n) => up.Contains(n);
-        public static bool GetKey(string n) => held.Contains(n);
         public static bool GetKeyDown(string n) => down.Contains(n);
         public static bool GetMouseButton(int b) => held.Contains("mouse" + b);
         public static bool GetMouseButtonDown(int b) => down.Contains("mouse" + b);
-        public static bool GetMouseButtonUp(int b) => up.Contains("mouse" + b);
     }
 
     public static class Screen
@@ -213,7 +201,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object m) => Console.WriteLine(m);
-        public static void LogWarning(object m) => Console.WriteLine(m);
         public static void LogError(object m) => Console.WriteLine("ERROR: " + m);
     }
 }

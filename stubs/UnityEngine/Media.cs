@@ -22,9 +22,8 @@ namespace UnityEngine
     public class Material : Object, ICloneOnInstantiate
     {
         readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-        public Color color = Color.white;
         public Material() { }
-        public Material(Material m) { name = m.name; color = m.color; foreach (var t in m.textures) textures[t.Key] = t.Value; }
+        public Material(Material m) { name = m.name; foreach (var t in m.textures) textures[t.Key] = t.Value; }
         public Texture mainTexture { get => GetTexture("_MainTex"); set => SetTexture("_MainTex", value); }
         public void SetTexture(string prop, Texture t) => textures[prop] = t;
         public Texture GetTexture(string prop) => textures.TryGetValue(prop, out Texture t) ? t : null;
@@ -39,8 +38,6 @@ namespace UnityEngine
         public Material sharedMaterial { get => sharedMaterials[0]; set => sharedMaterials[0] = value; }
         public Material[] materials { get => sharedMaterials; set => sharedMaterials = value; }
     }
-
-    public class MeshRenderer : Renderer { }
 
     // As in Unity, the arrays are copied in and out.
     public class Mesh : Object, ICloneOnInstantiate
@@ -75,7 +72,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public float intensity = 1;
-        public Color color = Color.white;
     }
 
     public class ParticleSystem : Component
@@ -92,9 +88,9 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public float volume = 1, pitch = 1, minDistance = 1, maxDistance = 500;
+        public float volume = 1, minDistance = 1, maxDistance = 500;
         public AudioClip clip;
-        public bool loop, isPlaying, mute, playOnAwake;
+        public bool loop, isPlaying;
         public int plays;
         public void Play() { isPlaying = true; plays++; }
         public void Stop() => isPlaying = false;
@@ -118,8 +114,7 @@ namespace UnityEngine
         public AnimationClip clip;
     }
 
-    public enum QueueMode { CompleteOthers, PlayNow }
-    public enum WrapMode { Default, Once, Loop, PingPong, ClampForever }
+    public enum QueueMode { PlayNow }
 
     public class Animation : Behaviour
     {
@@ -144,7 +139,6 @@ namespace UnityEngine
             return true;
         }
         public void PlayQueued(string n, QueueMode mode) => Play(n);
-        public void Stop() { foreach (var s in states) s.enabled = false; }
 
         internal void Tick(float dt)
         {
@@ -156,14 +150,13 @@ namespace UnityEngine
         }
     }
 
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
+    public enum ScaleMode { StretchToFill }
 
     public class GUIStyle
     {
         public string name = "";
-        public int fontSize;
         public GUIStyle() { }
-        public GUIStyle(GUIStyle other) { name = other.name; fontSize = other.fontSize; }
+        public GUIStyle(GUIStyle other) { name = other.name; }
     }
 
     public class GUISkin : Object
@@ -219,8 +212,7 @@ namespace UnityEngine
     public class AssetBundle : Object
     {
         public byte[] data;
-        public bool loaded = true;
-        public void Unload(bool all) => loaded = false;
+        public void Unload(bool all) => data = null;
     }
 
     // Fetches file:// addresses at once and http:// ones in the background; isDone tells.

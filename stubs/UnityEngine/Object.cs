@@ -10,7 +10,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
+    public enum HideFlags { None = 0, NotEditable = 8 }
 
     public class Object
     {
@@ -39,7 +39,6 @@ namespace UnityEngine
         {
             if (Alive(o)) Engine.QueueDestroy(o, t);
         }
-        public static void DestroyImmediate(Object o) { if (Alive(o)) o.DestroyNow(); }
         internal virtual void DestroyNow() { destroyed = true; }
 
         public static void DontDestroyOnLoad(Object o)
@@ -73,7 +72,6 @@ namespace UnityEngine
             for (int i = 0; i < found.Count; i++) arr.SetValue(found[i], i);
             return (Object[])arr;
         }
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
     }
 
     public class GameObject : Object
@@ -82,7 +80,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelf_ = true;
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
@@ -129,7 +126,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public static GameObject FindWithTag(string tag) => all.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy && !g.destroyed);
 
         public Component AddComponent(Type type)
         {
@@ -145,7 +141,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.GetType().Name == type && !c.destroyed);
         public Component[] GetComponents(Type type) => ToArray(components.Where(c => type.IsInstanceOfType(c) && !c.destroyed), type);
         public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type).FirstOrDefault();
         public T GetComponentInChildren<T>() where T : Component => (T)GetComponentInChildren(typeof(T));
@@ -170,7 +165,6 @@ namespace UnityEngine
         public AudioSource audio => GetComponent<AudioSource>();
         public Animation animation => GetComponent<Animation>();
         public Light light => GetComponent<Light>();
-        public Camera camera => GetComponent<Camera>();
 
         public void SendMessage(string method) => SendMessage(method, null);
         public void SendMessage(string method, object value)
@@ -191,7 +185,7 @@ namespace UnityEngine
 
         internal GameObject CloneTree(Transform parent, Dictionary<object, object> map)
         {
-            var copy = new GameObject(name) { tag = tag, layer = layer, activeSelf_ = activeSelf_, hideFlags = hideFlags };
+            var copy = new GameObject(name) { tag = tag, activeSelf_ = activeSelf_, hideFlags = hideFlags };
             map[this] = copy;
             map[transform] = copy.transform;
             copy.transform.parent = parent;
@@ -244,7 +238,6 @@ namespace UnityEngine
         public AudioSource audio => go.audio;
         public Animation animation => go.animation;
         public Light light => go.light;
-        public Camera camera => go.camera;
         public Component GetComponent(Type t) => go.GetComponent(t);
         public T GetComponent<T>() where T : Component => go.GetComponent<T>();
         public Component[] GetComponents(Type t) => go.GetComponents(t);
@@ -254,8 +247,6 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type t, bool inactive) => go.GetComponentsInChildren(t, inactive);
         public T[] GetComponentsInChildren<T>() where T : Component => go.GetComponentsInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool inactive) where T : Component => go.GetComponentsInChildren<T>(inactive);
-        public void SendMessage(string m, object v) => go.SendMessage(m, v);
-        public void SendMessage(string m) => go.SendMessage(m);
         internal override void DestroyNow()
         {
             destroyed = true;
@@ -311,7 +302,6 @@ namespace UnityEngine
             invokes.Add(new Engine.Invocation { method = method, due = Time.time + time, rate = rate });
         public void CancelInvoke() => invokes.Clear();
         public void CancelInvoke(string method) => invokes.RemoveAll(i => i.method == method);
-        public bool IsInvoking(string method) => invokes.Any(i => i.method == method);
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -320,7 +310,6 @@ namespace UnityEngine
             Engine.Step(this, c);
             return c;
         }
-        public void StopAllCoroutines() => coroutines.Clear();
 
         public static void print(object message) => Debug.Log(message);
     }
@@ -347,7 +336,6 @@ namespace UnityEngine
                 position = p; rotation = r;
             }
         }
-        public void SetParent(Transform p) => parent = p;
         public Transform root => parentT == null ? this : parentT.root;
         public int childCount => children.Count;
         public Transform GetChild(int i) => children[i];
@@ -369,10 +357,9 @@ namespace UnityEngine
             set => localRot = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => localRot.eulerAngles; set => localRot = Quaternion.Euler(value); }
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
+        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
@@ -385,12 +372,10 @@ namespace UnityEngine
 
         public void Rotate(Vector3 euler) => localRot = localRot * Quaternion.Euler(euler);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
-        public void Rotate(Vector3 axis, float angle) => localRot = localRot * Quaternion.AngleAxis(angle, axis);
         public void Translate(Vector3 v) => position += rotation * v;
         public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
         public void LookAt(Vector3 target) => LookAt(target, Vector3.up);
         public void LookAt(Vector3 target, Vector3 up) { if (target != position) rotation = Quaternion.LookRotation(target - position, up); }
-        public void LookAt(Transform target) => LookAt(target.position);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

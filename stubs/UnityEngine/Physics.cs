@@ -7,11 +7,9 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-
     public class PhysicMaterial : Object
     {
-        public float dynamicFriction = 0.6f, staticFriction = 0.6f, bounciness;
+        public float dynamicFriction = 0.6f;
         public PhysicMaterial() { }
         public PhysicMaterial(string n) { name = n; }
     }
@@ -24,7 +22,7 @@ namespace UnityEngine
         public PhysicMaterial material
         {
             get => instance ??= sharedMaterial == null ? new PhysicMaterial("Default") :
-                new PhysicMaterial(sharedMaterial.name) { dynamicFriction = sharedMaterial.dynamicFriction, staticFriction = sharedMaterial.staticFriction };
+                new PhysicMaterial(sharedMaterial.name) { dynamicFriction = sharedMaterial.dynamicFriction };
             set => instance = value;
         }
         public Rigidbody attachedRigidbody => GetComponent<Rigidbody>();
@@ -125,14 +123,8 @@ namespace UnityEngine
 
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
-        public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
-        public void AddForce(Vector3 f, ForceMode mode)
-        {
-            if (mode == ForceMode.Force) force += f;
-            else if (mode == ForceMode.Acceleration) force += f * mass;
-            else if (mode == ForceMode.Impulse) velocity += f / mass;
-            else velocity += f;
-        }
+        // As Unity's ForceMode.Force: applied over the next physics step.
+        public void AddForce(Vector3 f) => force += f;
         // A kinematic body moves there at the next physics step; a free one is put there at once.
         public void MovePosition(Vector3 p) { if (isKinematic) movePosition = p; else position = p; }
         public void MoveRotation(Quaternion q) => moveRotation = q;
@@ -143,7 +135,6 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 o, Vector3 d) { origin = o; direction = d.normalized; }
-        public Vector3 GetPoint(float t) => origin + direction * t;
     }
 
     public struct RaycastHit
@@ -151,8 +142,6 @@ namespace UnityEngine
         public Vector3 point, normal;
         public float distance;
         public Collider collider;
-        public Transform transform => collider?.transform;
-        public Rigidbody rigidbody => collider?.attachedRigidbody;
     }
 
     public static class Physics
@@ -250,11 +239,11 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
-        public float height = 2, radius = 0.5f, stepOffset = 0.3f;
+        public float height = 2, radius = 0.5f;
         public Vector3 center = Vector3.zero, velocity;
         public bool isGrounded;
 
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
             Vector3 start = transform.position, p = start + motion;
             var normals = Physics.Resolve(ref p, radius, c => c.gameObject == gameObject);
@@ -266,11 +255,8 @@ namespace UnityEngine
             }
             transform.position = p;
             velocity = Time.deltaTime > 0 ? (p - start) / Time.deltaTime : Vector3.zero;
-            return isGrounded ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
-
-    [Flags] public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public class Camera : Behaviour
     {

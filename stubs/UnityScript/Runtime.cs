@@ -20,7 +20,6 @@ namespace UnityScript.Lang
 
         public object this[int i] { get => items[i]; set => items[i] = value; }
         public int Count => items.Count;
-        public int length => items.Count;
         public void Add(object v) => items.Add(v);
         public int Push(object v) { items.Add(v); return items.Count; }
         public Array Concat(ICollection more)
