@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -200,5 +201,17 @@ public class MenuTests
         _Main.singleHoleNum = 4;
         Menu.LoadGame();
         Assert.Contains("scenes: BaseScene, Hole" + hole, Play.Do("run 3", "show"));
+    }
+
+    // Job 20: with debug on, a number key in the menu picks the hole the chair loads.
+    [Fact]
+    public void DebugKeyPicksTheHole()
+    {
+        Environment.SetEnvironmentVariable("GOLF_DEBUG", "1");
+        try { Play.Start("EAMenu"); }
+        finally { Environment.SetEnvironmentVariable("GOLF_DEBUG", null); }
+        Assert.Contains("gui label Course: 7", Play.Do("run 2", "press 7", "run 2", "show"));
+        Menu.LoadGame();
+        Assert.Contains("scenes: BaseScene, Hole7", Play.Do("run 3", "show"));
     }
 }
