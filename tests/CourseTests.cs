@@ -145,7 +145,8 @@ public class CourseTests : HoleTest
         Assert.InRange(duck.position.x, 1.75f, 2.75f);
     }
 
-    static Vector3 Force(Rigidbody b) => (Vector3)typeof(Rigidbody).GetField("force", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(b);
+    // The force a body has been given for its next physics step (kept inside the stand-in).
+    static readonly FieldInfo force = typeof(Rigidbody).GetField("force", BindingFlags.Instance | BindingFlags.NonPublic);
 
     // The fan pushes only below its pivot's 3.75 mark, fading linearly over its range.
     [Fact]
@@ -159,9 +160,9 @@ public class CourseTests : HoleTest
         float At(float x)
         {
             b.transform.position = new Vector3(x, 0.3f, 3);
-            typeof(Rigidbody).GetField("force", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(b, Vector3.zero);
+            force.SetValue(b, Vector3.zero);
             fan.FixedUpdate();
-            return Force(b).x;
+            return ((Vector3)force.GetValue(b)).x;
         }
         Assert.Equal(0, At(-1.5f));
         Assert.Equal(0.5f * 13.75f / 15, At(0), 3);

@@ -47,17 +47,15 @@ namespace UnityEngine
             if (go != null) go.transform.root.gameObject.keepOnLoad = true;
         }
 
-        public static Object Instantiate(Object original) => Instantiate(original, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Instantiate(original, t => { t.position = position; t.rotation = rotation; });
-        static Object Instantiate(Object original, Action<Transform> place)
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
         {
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
             GameObject copy = src.CloneTree(null, map);
             copy.name = src.name + "(Clone)";
             foreach (var pair in map) if (pair.Key is Component c && !(c is Transform)) GameObject.CopyFields(c, (Component)pair.Value, map);
-            place?.Invoke(copy.transform);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             Engine.Awaken(copy);
             return original is GameObject ? copy : (Object)map[original];
         }
