@@ -34,6 +34,10 @@ public static class Build
     public static AudioSource Sound(GameObject go, float volume = 1, string clip = null) =>
         Add<AudioSource>(go, a => { a.volume = volume; a.clip = clip == null ? null : Clip(clip); });
 
+    // A camera's image effects, medium and high, for CameraFX to switch by the effects option.
+    public static CameraFX Effects(GameObject cam) =>
+        Add<CameraFX>(cam, c => { c.mediumFX = new Behaviour[] { Add<Bloom>(cam) }; c.highFX = new Behaviour[] { Add<SunShafts>(cam) }; });
+
     public static Animation Anim(GameObject go, params string[] states)
     {
         Animation a = Add<Animation>(go);

@@ -94,7 +94,9 @@ public static class Program
         foreach (GUI.Drawn d in GUI.lastFrame)
             sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "gui {0} {1} alpha {2:F2}", d.kind, d.text, d.alpha));
         Camera cam = Camera.main;
-        if (cam != null) sb.AppendLine("camera " + cam.transform.position + " angles " + cam.transform.eulerAngles);
+        CameraFX fx = cam?.GetComponent<CameraFX>();
+        string effects = fx == null ? "" : string.Concat(fx.mediumFX.Concat(fx.highFX).Where(b => b.enabled).Select(b => " " + b.GetType().Name));
+        if (cam != null) sb.AppendLine("camera " + cam.transform.position + " angles " + cam.transform.eulerAngles + effects);
         sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "listener volume {0:F2}", AudioListener.volume));
         GameControl game = (GameControl)UnityEngine.Object.FindObjectOfType(typeof(GameControl));
         if (game != null && game.ball != null && Engine.loadedScenes.Count > 1)

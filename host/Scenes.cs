@@ -32,6 +32,12 @@ public static class Scenes
         MainObject();
         GameObject world = Go("World");
         Box("Floor", world.transform, new Vector3(-10, -1, -32), new Vector3(10, 0, 26));
+        Box("WallLeft", world.transform, new Vector3(-10.2f, 0, -32), new Vector3(-10, 4, 0));
+        Box("WallRight", world.transform, new Vector3(10, 0, -32), new Vector3(10.2f, 4, 0));
+        Box("WallBack", world.transform, new Vector3(-10, 0, -32.2f), new Vector3(10, 4, -32));
+        Box("Ceiling", world.transform, new Vector3(-10, 4, -32), new Vector3(10, 4.2f, 0));
+        Box("WallFrontLeft", world.transform, new Vector3(-10, 0, -0.2f), new Vector3(-0.8f, 4, 0));
+        Box("WallFrontRight", world.transform, new Vector3(0.8f, 0, -0.2f), new Vector3(10, 4, 0));
 
         GameObject player = Go("Player", null, 0, 1, 18);
         player.transform.eulerAngles = new Vector3(0, 180, 0);
@@ -49,7 +55,7 @@ public static class Scenes
         Add<SmoothMouseLook>(camGO);
         Add<FPSCameraControl>(camGO, f => f.player = player.transform);
         Add<Fisheye>(camGO);
-        Add<CameraFX>(camGO);
+        Effects(camGO);
 
         GameObject ui = Go("MenuUI");
         GameObject menuGO = Go("Menu");
@@ -201,7 +207,7 @@ public static class Scenes
         Add<Leaflet>(leaflet, l => l.rustleFX = Clip("Rustle"));
 
         // music inside, and the sound of the rain kept outside
-        GameObject speaker = Go("Speaker", Go("SpeakerStand", world.transform, -8, 0, -20).transform, 0, 3, 0);
+        GameObject speaker = Go("Music", Go("SpeakerStand", world.transform, -8, 0, -20).transform, 0, 3, 0);
         Sound(speaker, 0.8f);
         Add<Speaker>(speaker);
         GameObject outside = Go("OutsideSounds", world.transform, 0, 2, 13);
@@ -360,7 +366,7 @@ public static class Scenes
         camGO.tag = "MainCamera";
         Add<Camera>(camGO);
         Add<VGCamera>(camGO);
-        Add<CameraFX>(camGO);
+        Effects(camGO);
         Transform fly = Go("FlyThru").transform;
         Go("P0", fly, 0, 10, -8);
         Go("P1", fly, 8, 7, 3);

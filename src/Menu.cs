@@ -254,14 +254,13 @@ public class Menu : MonoBehaviour
 		AudioListener.volume = !skipToMenu?0:(float)_Main.options[(int)_Main.OPS.SFX] * 0.01f;
 		cameraFX.UpdateFX(_Main.options[(int)_Main.OPS.FX]);
 		fishEye.enabled = false;
+		_Main.gameMode = "course";
 		InitGUI();
 		
 		SetSensitivity();
 		
 		sfxVolume = (float) _Main.options[(int)_Main.OPS.SFX] / 100;
 		SetSFX();
-		
-		_Main.gameMode = "course";
 	}
 
 	public virtual void BeginStartFade()
@@ -1225,6 +1224,7 @@ public class Menu : MonoBehaviour
 		pwFadeTime = Mathf.Clamp01(pwFadeTime + Time.deltaTime * 0.5f);
 			float mod = pwFadeTime;
 			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, mod);
+			GUI.DrawTexture(new Rect(Screen.width*0.5f-pleaseWait.width*0.5f,Screen.height*0.5f-pleaseWait.height*0.5f,pleaseWait.width,pleaseWait.height),pleaseWait);
 			GUI.color = new Color(GUI.color.r, GUI.color.g, GUI.color.b, 1);
 	}
 	

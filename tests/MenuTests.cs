@@ -106,6 +106,7 @@ public class MenuTests
         Play.Do("press BtnBack", "run 90");
         Assert.Equal(stand, Cam.position);
         Assert.DoesNotContain("Panel3", Play.Do("show"));
+        Assert.DoesNotContain("Panel3", Play.Do("axis Mouse Y 1", "run 15", "axis Mouse Y 0", "run 8", "press mouse0", "run 90", "show"));
     }
 
     // Job 4: continue or restart the course, or choose and play a single hole.
@@ -148,7 +149,9 @@ public class MenuTests
         string screen = Play.Do("show");
         Assert.Contains("label MenuUI/Panel3/QualityLabel: Reasonable", screen);
         Assert.Contains("label MenuUI/Panel3/EffectsLabel: High", screen);
+        Assert.Contains("Bloom SunShafts", screen);
         Assert.Equal(0.4f, GameObject.Find("Chair").audio.volume, 3);
+        Assert.Equal(0.56f, GameObject.Find("SpeakerStand/Music").audio.volume, 3);
         Play.Do("click MenuUI/Panel3/Back", "run 90");
         Assert.Equal("70,40,2,100,2,0,1", PlayerPrefs.GetString("options"));
         SmoothMouseLook look = Cam.GetComponent<SmoothMouseLook>();
@@ -184,6 +187,7 @@ public class MenuTests
         Assert.Equal(camSit(), Cam.position);
         Play.Do("run 260");
         Assert.True(Cam.GetComponent<Fisheye>().strengthX > 0.3f);
+        Assert.Contains("gui texture PleaseWait", Play.Do("show"));
         Assert.Contains("scenes: BaseScene, Hole0", Play.Do("run 400", "show"));
         Assert.Equal("1", PlayerPrefs.GetString("playerTotal"));
     }

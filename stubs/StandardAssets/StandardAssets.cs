@@ -1,6 +1,7 @@
 // Stand-in for Unity's Standard Assets scripts: the first-person walker (CharacterMotor moved by
 // FPSInputController from the Horizontal/Vertical axes through its CharacterController), the
-// Fisheye image effect (its strengths only: nothing is drawn), and smooth Perlin noise.
+// Fisheye, Bloom and SunShafts image effects (switched on and off only: nothing is drawn), and
+// smooth Perlin noise.
 using UnityEngine;
 
 public class CharacterMotorMovement
@@ -41,6 +42,10 @@ public class Fisheye : MonoBehaviour
 {
     public float strengthX = 0.05f, strengthY = 0.05f;
 }
+
+public class Bloom : MonoBehaviour { }
+
+public class SunShafts : MonoBehaviour { }
 
 // Smooth gradient noise in -1..1.
 public class Perlin
