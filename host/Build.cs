@@ -31,8 +31,9 @@ public static class Build
 
     public static AudioClip Clip(string name) => new AudioClip { name = name };
 
+    // A source given its clip here loops from the start, as a scene's play-on-awake sound does.
     public static AudioSource Sound(GameObject go, float volume = 1, string clip = null) =>
-        Add<AudioSource>(go, a => { a.volume = volume; a.clip = clip == null ? null : Clip(clip); });
+        Add<AudioSource>(go, a => { a.volume = volume; a.clip = clip == null ? null : Clip(clip); a.loop = clip != null; if (a.loop) a.Play(); });
 
     // A camera's image effects, medium and high, for CameraFX to switch by the effects option.
     public static CameraFX Effects(GameObject cam) =>

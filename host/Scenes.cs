@@ -203,7 +203,7 @@ public static class Scenes
         // the leaflet blowing by the door
         GameObject leaflet = Go("Leaflet", world.transform, 1, 0.1f, 15);
         Anim(leaflet, "Leaflet", "LoopLeaflet");
-        Sound(Go("LeafletSFX", leaflet.transform), 1, "Leaflet");
+        Sound(Go("LeafletSFX", leaflet.transform)).clip = Clip("Leaflet");
         Add<Leaflet>(leaflet, l => l.rustleFX = Clip("Rustle"));
 
         // music inside, and the sound of the rain kept outside
@@ -432,7 +432,7 @@ public static class Scenes
             case 6: // a free-stroke hole on the line, and a pipe before the cup
                 GameObject fs = Go("FSHole", course, 0, 0, 3);
                 Ren(Go("Number", fs.transform, 0, 1, 0));
-                Sound(Add<BoxCollider>(Go("Blocker", fs.transform, 0, 0.15f, 0), b => b.size = new Vector3(0.8f, 0.3f, 0.8f)).gameObject);
+                Sound(Add<BoxCollider>(Go("Blocker", fs.transform, 0, 0.15f, 0), b => b.size = new Vector3(1.4f, 0.3f, 1.4f)).gameObject);
                 Go("HoleNull", fs.transform);
                 Add<FSHole>(fs, f => f.numbers = Texs("Number", 10));
                 Box("PipeFloor", course, new Vector3(-0.5f, -0.99f, 4.5f), new Vector3(0.5f, 0.01f, 5.5f)).tag = "Metal";
@@ -447,7 +447,7 @@ public static class Scenes
                 });
                 break;
             case 8: // music from a speaker, birdsong heard only near the cup, and a lamp
-                GameObject speaker = Go("Speaker", Go("SpeakerStand", course, -2.5f, 0, 7).transform, 0, 2, 0);
+                GameObject speaker = Go("AudioSource", Go("SpeakerStand", course, -2.5f, 0, 7).transform, 0, 2, 0);
                 Sound(speaker, 0.8f);
                 Add<Speaker>(speaker);
                 GameObject square = Go("BirdSquare", course, 0, 3, 7);

@@ -58,8 +58,10 @@ public class VGCamera : MonoBehaviour
         {
             owl.StartFly(transform.position, transform.rotation, game.GetSensitivity());
             game.StartFlyView();
+            owl.PlaySFX(true);
         }
-        if (m == 1) yaw = transform.eulerAngles.y;
+        // A frozen view holds the camera, not the aim.
+        if (m == 1 && !frozen) yaw = transform.eulerAngles.y;
         if (m == 3)
         {
             orbitIndex = 0;

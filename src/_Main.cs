@@ -92,7 +92,9 @@ public class _Main : MonoBehaviour
         holeTotals = new int[] { 9 };
         holeNums = new int[] { 1 };
         courseNum = 0;
-        holeNum = 1;
+        // started in a hole scene, the game plays that hole
+        holeNum = System.Array.IndexOf(holeNames, Application.loadedLevelName);
+        if (holeNum < 0) holeNum = 1;
         singleHoleNum = 1;
         gameMode = "course";
         playerTotal = 1;

@@ -111,11 +111,12 @@ public class CourseTests : HoleTest
     public void SpeakersSoundSquaresAndListener()
     {
         Tee("Hole8");
-        AudioSource speaker = GameObject.Find("Speaker").audio, birds = GameObject.Find("Birds").audio;
+        AudioSource speaker = GameObject.Find("AudioSource").audio, birds = GameObject.Find("Birds").audio;
         Assert.True(speaker.isPlaying);
         Assert.Equal("Music" + _Main.musicTrack, speaker.clip.name);
+        Assert.True(birds.isPlaying);
         Assert.Equal(0.8f * 0.7f, speaker.volume, 3);
-        Play.Do("press BtnEscape", "run 2", "click InGameMenu/MenuMain/Options", "run 10", "set InGameMenu/MenuOptions/Music 0.2", "click InGameMenu/MenuOptions/Back", "click InGameMenu/MenuMain/Continue", "run");
+        Play.Do("press BtnEscape", "run 2", "click InGameMenu/MenuMain/Options", "run 10", "set InGameMenu/MenuOptions/Music 0.2", "set InGameMenu/MenuOptions/SFX 0.4", "click InGameMenu/MenuOptions/Back", "click InGameMenu/MenuMain/Continue", "run");
         Assert.Equal(0.8f * 0.2f, speaker.volume, 3);
         Assert.Equal(0.01f, birds.maxDistance);
         Play.Do("press BtnFly", "run 2", "axis Vertical 1", "run 60", "axis Vertical 0", "run");

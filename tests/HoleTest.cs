@@ -7,16 +7,15 @@ public abstract class HoleTest
     protected static GameControl Game => Play.Find<GameControl>();
     protected static Vector3 Ball => Game.ball.position;
 
-    // Starts a hole (the profile sets the player count, then the mode and hole are chosen as the
+    // Starts a hole by its scene (the profile sets the player count, then the mode is chosen as the
     // menu would) and skips its opening fly-thru.
-    protected static void Tee(string scene = "Hole1", int players = 1, string mode = "course", int hole = 1)
+    protected static void Tee(string scene = "Hole1", int players = 1, string mode = "course")
     {
         string profile = Play.NewDir();
         File.WriteAllText(Path.Combine(profile, "PlayerPrefs.txt"), "playerTotal\t" + players + "\n");
         Play.Start(scene, "", profile);
         Play.Do("run 1");
         _Main.gameMode = mode;
-        _Main.holeNum = hole;
         Play.Do("run 249", "press BtnOverview", "run 2");
     }
 

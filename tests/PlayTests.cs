@@ -112,7 +112,7 @@ public class PlayTests : HoleTest
         Assert.Equal(2, _Main.holeNums[0]);
         Assert.Contains("scenes: BaseScene, Hole2", Play.Do("click HUD/ButtonNext", "run 400", "show"));
 
-        Tee("Hole9", 1, "course", 9);
+        Tee("Hole9");
         HoleInOne();
         Assert.Equal(1, _Main.holeNums[0]);
         Assert.Contains("scenes: EAMenu", Play.Do("click HUD/ButtonNext", "run 400", "show"));
@@ -208,6 +208,7 @@ public class PlayTests : HoleTest
         Assert.Contains("to fly", Play.Do("press BtnFly", "run 2", "show"));
         Play.Do("axis Vertical 1", "run 60", "axis Vertical 0");
         Assert.True(Camera.main.transform.position.z > start.z + 10);
+        Assert.True(GameObject.Find("Owl").audio.isPlaying);
         Play.Do("press BtnFly", "run 2");
         Assert.Equal(1, Game.GetGameState());
         Assert.Equal(start, Camera.main.transform.position);
