@@ -1,9 +1,12 @@
 // Stand-in for the Steam client API (Steamworks), a sign-in and leaderboard service that is not
 // rebuilt here: only the calls the game makes. Steam starts when a user is named (setting
-// STEAM_USER); boards live in memory, ranked by score ascending (golf); downloads complete at the
-// next RunCallbacks. A test may add other users, friends and entries.
+// STEAM_USER); boards live in memory, ranked by score ascending (golf), and are kept between runs
+// in the file that STEAM_BOARDS names; STEAM_FRIENDS lists the user's friends by name, separated by
+// commas. Downloads complete at the next RunCallbacks. A test may add other users, friends and
+// entries.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 
 namespace Steamworks
@@ -47,12 +50,23 @@ namespace Steamworks
         internal static readonly List<LeaderboardDownload> pending = new List<LeaderboardDownload>();
         // True while the service cannot be reached: downloads then fail.
         public static bool offline;
+        // The boards' file: board name, user name and score a line, separated by tabs.
+        internal static string boardsFile => Environment.GetEnvironmentVariable("STEAM_BOARDS");
 
         public static bool Init()
         {
             user = Environment.GetEnvironmentVariable("STEAM_USER");
             if (string.IsNullOrEmpty(user)) return false;
             SteamUser.id = SteamFriends.IdOf(user);
+            if (!string.IsNullOrEmpty(boardsFile) && File.Exists(boardsFile))
+                foreach (string[] f in File.ReadAllLines(boardsFile).Select(l => l.Split('\t')))
+                    SteamUserStats.AddEntry(SteamUserStats.FindOrCreateLeaderboard(f[0]), SteamFriends.IdOf(f[1]), int.Parse(f[2]));
+            string friends = Environment.GetEnvironmentVariable("STEAM_FRIENDS");
+            if (!string.IsNullOrEmpty(friends))
+            {
+                SteamFriends.friends.Clear();
+                foreach (string name in friends.Split(',')) SteamFriends.AddFriend(name.Trim());
+            }
             return true;
         }
 
@@ -124,8 +138,14 @@ namespace Steamworks
 
         public static int GetLeaderboardEntryCount(SteamLeaderboard_t b) => Board(b).Count;
 
-        // Keeps the user's best (lowest) score.
-        public static void UploadLeaderboardScore(SteamLeaderboard_t b, int score) => AddEntry(b, SteamUser.id, score);
+        // Keeps the user's best (lowest) score, and writes the boards back to their file.
+        public static void UploadLeaderboardScore(SteamLeaderboard_t b, int score)
+        {
+            AddEntry(b, SteamUser.id, score);
+            if (string.IsNullOrEmpty(SteamAPI.boardsFile)) return;
+            File.WriteAllLines(SteamAPI.boardsFile, boards.SelectMany(board => board.Value.Select(e =>
+                board.Key + "\t" + SteamFriends.GetFriendPersonaName(new CSteamID(e.Key)) + "\t" + e.Value)));
+        }
 
         public static void AddEntry(SteamLeaderboard_t b, CSteamID user, int score)
         {
