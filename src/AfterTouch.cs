@@ -136,8 +136,7 @@ public class AfterTouch : MonoBehaviour {
 		SetBoost(2); }
 	
 	public void StartShot () {
-		state = "getonball";
-		StartBoost (); }
+		state = "getonball"; }
 
 	public void StartBoost () { state = "oktoboost"; }
 

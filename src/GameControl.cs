@@ -1071,7 +1071,7 @@ using UnityEngine;
                 if (!(height>=(-0.2f))) height = (1000);
                 loop = (-1);
                 if (!(height>=(0.1f)) && hit.collider.sharedMaterial) SetDrag(hit.collider.sharedMaterial.name);
-                else if (!(height>=(0.1f)) && ball.angularDrag != courseDrag) ball.angularDrag = courseDrag;
+                else if (!(height>=(0.1f))) SetDrag("");
                 groundTag = hit.collider.gameObject.tag;
                 groundType = ("air");
                 if (!(height>=(0.1f)))

@@ -221,6 +221,7 @@ public class GameHUD : MonoBehaviour {
 	
 	public void StartNoChip (){
 		TweenAlpha.Begin(noChip, 0.3f, 1);
+		CancelInvoke("EndNoChip");
 		Invoke("EndNoChip", 1.5f);
 	}
 	

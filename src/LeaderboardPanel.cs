@@ -108,14 +108,14 @@ public class LeaderboardPanel : MonoBehaviour {
 	public void ButtonNext (bool val) {
 		m_nOffset += 10;
 		// Clamps to the start of the last page, e.g. 37 entries gives offset 30.
-		if(m_nOffset > (m_nEntryCount-10)) m_nOffset = Mathf.FloorToInt(m_nEntryCount/10) * 10;
+		if(m_nOffset > (m_nEntryCount-10)) m_nOffset = Mathf.FloorToInt((m_nEntryCount-1)/10) * 10;
 	}
 	
 	public void ButtonLast (bool val) {
 		// Jumps to the next multiple of 100 above the offset, e.g. 30 becomes 100, then clamps to
 		// the last page.
 		m_nOffset = Mathf.CeilToInt((m_nOffset + 0.5f)/100) * 100;
-		if(m_nOffset > (m_nEntryCount-10)) m_nOffset = Mathf.FloorToInt(m_nEntryCount/10) * 10;
+		if(m_nOffset > (m_nEntryCount-10)) m_nOffset = Mathf.FloorToInt((m_nEntryCount-1)/10) * 10;
 	}
 	
 	public void ButtonPrevCourse (bool val) {

@@ -40,6 +40,7 @@ public class LoadLevel : MonoBehaviour {
     // without downloading again.
     if(_Main.sceneAssetBundleNum == _Main.holeNum) {
       print ("reloading level: "+_Main.holeNum);
+      bundle = _Main.sceneAssetBundle;
       Application.LoadLevelAdditive (levelName);
       yield break;
     }
@@ -59,7 +60,7 @@ public class LoadLevel : MonoBehaviour {
       yield break;
     }
 
-    _Main.sceneAssetBundle = download.assetBundle;
+    _Main.sceneAssetBundle = bundle = download.assetBundle;
     _Main.sceneAssetBundleNum = _Main.holeNum;
   
     Application.LoadLevelAdditive (levelName);
@@ -67,6 +68,7 @@ public class LoadLevel : MonoBehaviour {
 
   public void UnloadBundle() {
     bundle.Unload (true);
+    _Main.sceneAssetBundleNum = -1;
   }
   
   void OnDestroy() {

@@ -340,8 +340,8 @@ public class Menu : MonoBehaviour
 		playerTotalLabel.text = _Main.playerTotal+" player"+(_Main.playerTotal>1?"s":"");
 		courseInfoLabel.text = _Main.courseNames[_Main.courseNum] + "\nHole " + (_Main.gameMode ==  "single" ? _Main.singleHoleNum : _Main.holeNums[_Main.courseNum]);
 		SetSensitivity();
-		// Restores the logical id after a CONTROLS panel closes, so ButtonBack's STEAM_CONTROLS
-		// branch still returns to INFO.
+		// Restores the logical id after a CONTROLS panel closes, so the rest of the code only sees
+		// STEAM_CONTROLS.
 		if (menuActive == CONTROLS) menuActive = STEAM_CONTROLS;
 	}
 	
@@ -378,7 +378,7 @@ public class Menu : MonoBehaviour
 	public virtual void ButtonBack(bool val)
 	{
 		if (menuActive == CAMPAIGN_HOLE) _Main.gameMode = "course";
-		if (menuActive == STEAM_CONTROLS)
+		if (menuActive == STEAM_CONTROLS || menuActive == CONTROLS)
 		{
 			DeactivateGUI();
 			menuActive = INFO;
@@ -873,7 +873,7 @@ public class Menu : MonoBehaviour
 		chairState = 4;
 		fadeRain = true;
 		SetFade(1,5,1);
-		fishEye.enabled = _Main.options[(int)_Main.OPS.FX]==1;
+		fishEye.enabled = _Main.options[(int)_Main.OPS.FX]>0;
 		fadeToGame = true;
 		Invoke("LoadGame",6);
 	}

@@ -298,10 +298,10 @@ public class ReplayManager : MonoBehaviour
         );
         replayFrame = framesRecorded - rewindSpeed;
         // Keeps the first index at 1 or more, so Rewind never reads frame 0 or a negative index on
-        // short recordings.
+        // short recordings; a single recorded frame starts at 0, its only index.
         if (replayFrame < 1)
         {
-            replayFrame = 1;
+            replayFrame = framesRecorded > 1 ? 1 : 0;
         }
 
         rewinding = true;

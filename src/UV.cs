@@ -87,8 +87,8 @@ public class UV {
 				VAxis.Normalize ();
 
 				// calculate UV for this vertex
-				U = Vector3.Dot ( UAxis , vertices[i] / uvSettings.scale.x ) - uvSettings.offset.x;
-				V = Vector3.Dot ( VAxis , vertices[i] / uvSettings.scale.y ) + uvSettings.offset.y;
+				U = Vector3.Dot ( UAxis , vertices[i] / uvSettings.scale.x );
+				V = Vector3.Dot ( VAxis , vertices[i] / uvSettings.scale.y );
 				// These three plane names get U negated before the settings flips, so flipU on
 				// them cancels it out.
 				switch ( go.name ) {
@@ -104,7 +104,7 @@ public class UV {
 				if ( ! uvSettings.swapUV ) coords[i] = new Vector2 ( U , V );
 				else coords[i] = new Vector2 ( V , U );
 				
-				coords[i] = RotateUVs ( coords[i] , uvSettings.rotation ); }
+				coords[i] = RotateUVs ( coords[i] , uvSettings.rotation ) + uvSettings.offset; }
 
 			if ( uvSettings.normalizeUVs ) {
 				return NormalizeUVs ( coords ); }
@@ -143,11 +143,11 @@ public class UV {
 			ContinueModifications t = GetContinueModifications ( origin , go.name );
 			plane.uvSettings.ApplyModifications ( t );
 			// The plane is mapped once with the rotate and flip changes so that the offset below
-			// is measured on its new layout. It is then remapped with that offset.
+			// is measured on its new layout. It is then remapped with that offset added to its own.
 			UpdateUVs ( go , plane.uvSettings );
 			
 			UnityEngine.Vector2 newOffset = GetUVOffset ( prevTriCoords , m.uv , t.orientation );
-			plane.uvSettings.offset = newOffset;
+			plane.uvSettings.offset += newOffset;
 
 			UpdateUVs ( go , plane.uvSettings ); } }
 
@@ -377,7 +377,7 @@ public class UV {
 		return arrString; }
 
 	public static Vector2[] PlanarMap ( GameObject go , UV.ProjectionAxis projectionAxis ) {
-		return PlanarMap ( go , new UVSettings ( ) ); }
+		return PlanarMap ( go , new UVSettings ( ) { projectionAxis = projectionAxis } ); }
 
 	public static Vector2[] PlanarMap ( GameObject go ) {
 		return PlanarMap ( go , new UVSettings ( ) ); }

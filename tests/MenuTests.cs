@@ -107,6 +107,16 @@ public class MenuTests
         Assert.Equal(stand, Cam.position);
         Assert.DoesNotContain("Panel3", Play.Do("show"));
         Assert.DoesNotContain("Panel3", Play.Do("axis Mouse Y 1", "run 15", "axis Mouse Y 0", "run 8", "press mouse0", "run 90", "show"));
+        // Without Steam, Back from the controls returns to the help screen.
+        _Main.steamBuild = false;
+        try
+        {
+            Enter();
+            UseTV("TubeScreen05");
+            Play.Do("click MenuUI/Panel4/Controls", "run 2");
+            Assert.Contains("label MenuUI/Panel4/Controls", Play.Do("press BtnBack", "run 90", "show"));
+        }
+        finally { _Main.steamBuild = true; }
     }
 
     // Job 4: continue or restart the course, or choose and play a single hole.

@@ -48,6 +48,14 @@ public class PlayTests : HoleTest
         }
         Assert.True(travelled[0] < travelled[2] - 1 && travelled[1] < travelled[2] - 1);
         Assert.True(travelled[1] < travelled[0]);
+        // Out of the water onto ground with no material (the turntable), the shot has full force.
+        Tee("Hole4");
+        Shoot(26, new Vector3(3, 0, 2));
+        Play.Do("run 600");
+        Shoot(5);
+        Game.ball.position = new Vector3(0, 0.31f, 3);
+        Play.Do("run 600");
+        Assert.Equal(100, Game.GetPutt(50).magnitude, 1);
     }
 
     [Fact]

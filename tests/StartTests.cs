@@ -75,5 +75,7 @@ public class StartTests
         Play.Find<LoadLevel>().testAssetBundles = true;
         Assert.Contains("scenes: BaseScene, Hole1", Play.Do("run 3", "show"));
         Assert.Equal(1, _Main.sceneAssetBundleNum);
+        Play.Find<LoadLevel>().UnloadBundle();
+        Assert.Equal(-1, _Main.sceneAssetBundleNum);
     }
 }

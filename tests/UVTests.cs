@@ -22,19 +22,20 @@ public class UVTests
     }
 
     // Job 27, as the example runs it: the front plane mapped, the rest carried on in a chain,
-    // each plane's U range starting where the last one's left off.
+    // each plane's corner meeting the last one's.
     [Fact]
     public void ExampleMapsAndContinuesTheBoxPlanes()
     {
         string[] lines = UVExample.Run().Trim().Split('\n');
         Assert.Equal(6, lines.Length);
         Assert.Equal("Plane_Front: (-0.5, -0.5), (0.5, -0.5), (-0.5, 0.5), (0.5, 0.5)", lines[0]);
-        Assert.Equal("Plane_Back: (-0.5, -0.5), (-1.5, -0.5), (-0.5, 0.5), (-1.5, 0.5)", lines[2]);
-        Assert.Equal("Plane_Left: (-2.5, -0.5), (-1.5, -0.5), (-2.5, 0.5), (-1.5, 0.5)", lines[3]);
+        Assert.Equal("Plane_Back: (1.5, -0.5), (0.5, -0.5), (1.5, 0.5), (0.5, 0.5)", lines[2]);
+        Assert.Equal("Plane_Left: (0.5, -0.5), (1.5, -0.5), (0.5, 0.5), (1.5, 0.5)", lines[3]);
+        Assert.Equal("Plane_Top: (0.5, 0.5), (-0.5, 0.5), (0.5, -0.5), (-0.5, -0.5)", lines[4]);
     }
 
-    // The axis is the normal's largest part (a tie of x and y gives Y); some plane names negate U;
-    // flipV negates V.
+    // The axis is the normal's largest part (a tie of x and y gives Y), unless one is asked for;
+    // some plane names negate U; flipV negates V.
     [Fact]
     public void PlanarMapAxisAndFlips()
     {
@@ -49,6 +50,7 @@ public class UVTests
         Assert.Equal(-right[1].x, front[1].x);
         Vector2[] flipped = UV.PlanarMap(box[0], new UVSettings { flipV = true });
         Assert.Equal(-front[2].y, flipped[2].y);
+        Assert.NotEqual(front, UV.PlanarMap(box[0], UV.ProjectionAxis.PLANAR_Y));
     }
 
     // Shifted so the smallest x and y are 0, then divided by the largest value.
