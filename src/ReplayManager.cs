@@ -297,8 +297,8 @@ public class ReplayManager : MonoBehaviour
             16f
         );
         replayFrame = framesRecorded - rewindSpeed;
-        // Keeps the first index at 1 or more, so Rewind never reads frame 0 or a negative index on
-        // short recordings; a single recorded frame starts at 0, its only index.
+        // Keeps the first index at 1 or more on short recordings, so Rewind never reads a negative
+        // index, nor frame 0 unless it is the only frame recorded.
         if (replayFrame < 1)
         {
             replayFrame = framesRecorded > 1 ? 1 : 0;
